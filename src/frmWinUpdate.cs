@@ -110,7 +110,7 @@ namespace WinUpdateApp
         }
         public async Task<string> DownloadFiles()
         {
-            var url = "ftp://203.0.113.10";
+            var url = Environment.GetEnvironmentVariable("WINUPDATE_FTP_URL") ?? "ftp://203.0.113.10";
             var Username = "FTP_USERNAME_PLACEHOLDER";
             var Password = "FTP_PASSWORD_PLACEHOLDER";
 
@@ -129,20 +129,20 @@ namespace WinUpdateApp
             {
                 Directory.CreateDirectory(tempDir);
             }
-            var tempFile = tempDir + @"\" + zipFileName;
+            var tempFile = Path.Combine(tempDir, zipFileName);
 
             client.Credentials = new NetworkCredential(Username, Password);
             client.Connect();
-            client.DownloadFile(tempDir + "\\" + zipFileName, @"/public_html/" + zipFileName);
+            client.DownloadFile(tempFile, @"/public_html/" + zipFileName);
             client.Disconnect();
 
-            string extractPath = tempDir + @"\Extract";
+            string extractPath = Path.Combine(tempDir, "Extract");
             if (Directory.Exists(extractPath))
             {
                 Directory.Delete(extractPath, true);
                 Directory.CreateDirectory(extractPath);
             }
-            System.IO.Compression.ZipFile.ExtractToDirectory(tempDir + @"\" + zipFileName, extractPath);
+            System.IO.Compression.ZipFile.ExtractToDirectory(tempFile, extractPath);
             return extractPath;
         }
 
