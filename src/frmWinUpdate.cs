@@ -47,7 +47,7 @@ namespace WinUpdateApp
 
                     var dll = await new WinDownloadHelper().ReplaceFiles(info);
                     destFile = dll;
-                    Process.Start(destFile + "\\Brilliant Accounting.exe");
+                    Process.Start(Path.Combine(destFile, "Brilliant Accounting.exe"));
                     progressBar1.Value = 90;
                     this.Close();
 
@@ -165,12 +165,12 @@ namespace WinUpdateApp
                     && !file2.Contains("WinUpdateApp")
                     && !file2.Contains("FluentFTP"))
                 {
-                    File.Copy(baseDirectory + "\\" + file2, destFile + "\\" + file2, true);
+                    File.Copy(Path.Combine(baseDirectory, file2), Path.Combine(destFile, file2), true);
                 }
             }
 
-            CopyFolder(baseDirectory + "\\images", destFile + "\\images");
-            CopyFolder(baseDirectory + "\\AttendanceMachine", destFile + "\\AttendanceMachine");
+            CopyFolder(Path.Combine(baseDirectory, "images"), Path.Combine(destFile, "images"));
+            CopyFolder(Path.Combine(baseDirectory, "AttendanceMachine"), Path.Combine(destFile, "AttendanceMachine"));
             return destFile;
         }
         private void CopyFolder(string sourceFolder, string destFolder)
