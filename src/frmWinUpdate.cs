@@ -132,9 +132,12 @@ namespace WinUpdateApp
             var tempFile = Path.Combine(tempDir, zipFileName);
 
             client.Credentials = new NetworkCredential(Username, Password);
-            client.Connect();
-            client.DownloadFile(tempFile, @"/public_html/" + zipFileName);
-            client.Disconnect();
+            using (client)
+            {
+                client.Connect();
+                client.DownloadFile(tempFile, @"/public_html/" + zipFileName);
+                client.Disconnect();
+            }
 
             string extractPath = Path.Combine(tempDir, "Extract");
             if (Directory.Exists(extractPath))
