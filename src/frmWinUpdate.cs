@@ -19,11 +19,7 @@ namespace WinUpdateApp
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            Task.Run(() =>
-            {
-                doUpdate();
-
-            });
+            doUpdate();
         }
 
         private async void doUpdate()
@@ -32,20 +28,21 @@ namespace WinUpdateApp
             {
                 progressBar1.Value = 10;
                 lUpdateReport.Text = "The application is busy downloading Files Brilliant Clouds, The process might take few minutes depends on the Internet speed";
-                var info = await new WinDownloadHelper().DownloadFiles();
+                var info = await Task.Run(() => new WinDownloadHelper().DownloadFiles());
                 progressBar1.Value = 50;
                 lUpdateReport.Text = "Download Files has been completed, Please wait until we finish updating";
                 if (info != null)
                 {
                     Process[] processes = Process.GetProcessesByName("Brilliant Accounting");
-                    if (processes.Length > 0)
+                    foreach (Process process in processes)
                     {
-                        processes[0].Kill();
+                        process.Kill();
+                        process.WaitForExit();
                     }
                     progressBar1.Value = 60;
                     lUpdateReport.Text = "Brilliant is busy completing the update on this PC, Please wait until we finish updating";
 
-                    var dll = await new WinDownloadHelper().ReplaceFiles(info);
+                    var dll = await Task.Run(() => new WinDownloadHelper().ReplaceFiles(info));
                     destFile = dll;
                     Process.Start(Path.Combine(destFile, "Brilliant Accounting.exe"));
                     progressBar1.Value = 90;
