@@ -42,8 +42,7 @@ namespace WinUpdateApp
                     progressBar1.Value = 60;
                     lUpdateReport.Text = "Brilliant is busy completing the update on this PC, Please wait until we finish updating";
 
-                    var dll = await Task.Run(() => new WinDownloadHelper().ReplaceFiles(info));
-                    destFile = dll;
+                    destFile = await Task.Run(() => new WinDownloadHelper().ReplaceFiles(info));
                     Process.Start(Path.Combine(destFile, "Brilliant Accounting.exe"));
                     progressBar1.Value = 90;
                     this.Close();
