@@ -156,9 +156,6 @@ namespace WinUpdateApp
             foreach (string file in Directory.GetFiles(baseDirectory))
             {
                 string file2 = Path.GetFileName(file);
-                string file2Ext = Path.GetExtension(baseDirectory);
-
-                DateTime file1LastModificationTime = File.GetLastWriteTime(file);
 
                 if (!file2.Contains("config.xml")
                     && !file2.Contains("WinUpdateApp")
