@@ -155,13 +155,13 @@ namespace WinUpdateApp
 
             foreach (string file in Directory.GetFiles(baseDirectory))
             {
-                string file2 = Path.GetFileName(file);
+                string fileName = Path.GetFileName(file);
 
-                if (!file2.Contains("config.xml")
-                    && !file2.Contains("WinUpdateApp")
-                    && !file2.Contains("FluentFTP"))
+                if (!fileName.Contains("config.xml")
+                    && !fileName.Contains("WinUpdateApp")
+                    && !fileName.Contains("FluentFTP"))
                 {
-                    File.Copy(Path.Combine(baseDirectory, file2), Path.Combine(destFile, file2), true);
+                    File.Copy(Path.Combine(baseDirectory, fileName), Path.Combine(destFile, fileName), true);
                 }
             }
 
